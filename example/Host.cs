@@ -161,7 +161,7 @@ public static class Host
     static GameObject obj(string name)
     {
         GameObject g;
-        if (!named.TryGetValue(name, out g) || g == null) named[name] = g = new GameObject(name);
+        if (!named.TryGetValue(name, out g)) named[name] = g = new GameObject(name);
         return g;
     }
 

@@ -214,7 +214,7 @@ namespace UnityEngine
             awake();
         }
 
-        public static void awake()
+        internal static void awake()
         {
             foreach (MonoBehaviour m in behaviours())
             {
