@@ -36,6 +36,17 @@ public class GameTests : IDisposable
     static AudioSource music => SoundManager.instance.audioLoop;
     static string effect => SoundManager.instance.audioFX.lastOneShot.name;
     static int[] steps => play.listPool.Select(g => g.GetComponent<ObjectMove>().stepMove).ToArray();
+    static List<string> spawnedByTaps(int taps)
+    {
+        List<string> spawned = new List<string>();
+        for (int i = 0; i < taps; i++)
+        {
+            press("GamePlay.ClickX1");
+            spawned.Add(play.objectType.tag);
+        }
+        return spawned;
+    }
+
     static int now => (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
     [Fact]
@@ -347,12 +358,7 @@ public class GameTests : IDisposable
     {
         game.checkFirstLogIn = false;
         press("UIManager.clickHowToPlay");
-        List<string> spawned = new List<string>();
-        for (int i = 0; i < 14; i++)
-        {
-            press("GamePlay.ClickX1");
-            spawned.Add(play.objectType.tag);
-        }
+        List<string> spawned = spawnedByTaps(14);
         Assert.Equal(new[] { "Barrier", "AddTime", "Star" }, spawned.Take(3));
         Assert.Equal("Star", spawned[13]);
     }
@@ -412,12 +418,7 @@ public class GameTests : IDisposable
     {
         game.checkFirstLogIn = false;
         press("UIManager.clickStart");
-        List<string> spawned = new List<string>();
-        for (int i = 0; i < 160; i++)
-        {
-            press("GamePlay.ClickX1");
-            spawned.Add(play.objectType.tag);
-        }
+        List<string> spawned = spawnedByTaps(160);
         Func<string, bool> hazard = tag => tag == "Dog" || tag == "Hole";
         for (int i = 1; i < spawned.Count; i++) Assert.False(hazard(spawned[i - 1]) && hazard(spawned[i]), "two hazards at " + i);
         Assert.Contains("Hole", spawned.Skip(51));
