@@ -167,13 +167,14 @@ public class Store : MonoBehaviour
     public void clickYesCat()
     {
         // The price is subtracted without checking it again here; the buy button only appears when
-        // money covered the price as last shown.
+        // money covers the price, as each purchase refreshes both buy buttons.
         GameManager.instance.money -= priceCat[currentCatNumber];
         showMoney();
         GameManager.instance.listBuy.Add(currentCatNumber);
         // lenList must follow listBuy, or setupCatShop would not see the character just bought.
         lenList = GameManager.instance.listBuy.Count;
         setupCatShop();
+        setButtonCannotBuy();
         clickNoCat();
         // Saved last, after money, ownership and UI are all updated.
         DataManager.instance.saveData();
@@ -222,8 +223,9 @@ public class Store : MonoBehaviour
         showDiamond();
         showMoney();
         DataManager.instance.saveData();
-        // Refreshes the buy button since the balance may now be under 3000.
+        // Refreshes both buy buttons since the balance may now be under 3000 or a character's price.
         setButtonCannotBuy();
+        setupCatShop();
     }
 
     public void clickNoDiamond()

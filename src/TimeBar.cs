@@ -179,7 +179,7 @@ public class TimeBar : MonoBehaviour
             decreaseFeverTime = 15;
         }
         // At 30 or below, music speeds up and the background pulses red by swinging green and blue
-        // between 255 and 50 at 350 units per second.
+        // between 255 and 50 at 350 units per second; above 30 both return to normal.
         if (totalTime <= 30 && totalTime >= 0)
         {
             SoundManager.instance.audioLoop.pitch = 1.2f;
@@ -205,6 +205,10 @@ public class TimeBar : MonoBehaviour
                     check = true;
                 }
             }
+        }
+        else if (totalTime > 30)
+        {
+            setColorDefault();
         }
     }
 
@@ -356,8 +360,9 @@ public class TimeBar : MonoBehaviour
         else
         {
             countConText.text = "0";
-            // Invoke is called again every frame while countCon stays at zero or below.
-            Invoke("clikNo", 0.25f);
+            // Only one clikNo is queued while countCon stays at zero or below.
+            if (!IsInvoking("clikNo"))
+                Invoke("clikNo", 0.25f);
         }
 
     }

@@ -103,6 +103,7 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public void Invoke(string methodName, float time) => EngineLoop.invokes.Add((Time.time + time, this, methodName));
+        public bool IsInvoking(string methodName) => EngineLoop.invokes.Exists(i => ReferenceEquals(i.target, this) && i.method == methodName);
         public static void print(object message) => Console.WriteLine(message);
     }
 

@@ -321,6 +321,11 @@ public class GameTests : IDisposable
         Assert.True(game.listCharactor[1].activeSelf && !game.listCharactor[0].activeSelf);
         restart();
         Assert.Equal(new[] { 0, 1 }, game.listBuy);
+        game.money = 3600;
+        press("UIManager.clickStore");
+        Host.wait(0.1f);
+        press("Store.clickRightButton", "Store.clickRightButton", "Store.clickOpenDiamond", "Store.clickBuyDiamond", "Store.clickYesDiamond");
+        Assert.True(shown("canNotBuyCat") && !shown("buyCatButton"));
     }
 
     [Fact]
@@ -338,6 +343,11 @@ public class GameTests : IDisposable
         Assert.False(shown("diamondPanel"));
         restart();
         Assert.Equal(10, game.diamond);
+        game.money = 3600;
+        press("UIManager.clickStore");
+        Host.wait(0.1f);
+        press("Store.clickRightButton", "Store.clickRightButton", "Store.clickBuyCat", "Store.clickYesCat");
+        Assert.True(shown("cannotBuy10Diamond") && !shown("buyDiamond_10Button"));
     }
 
     [Fact]
