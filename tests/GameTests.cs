@@ -1,5 +1,5 @@
 // Each test starts the game as the host does, on a save folder of its own, and drives it through the
-// host's scenes and the buttons a player presses. JobNN names the job of ../shared/JOBS.md it covers.
+// host's scenes and the buttons a player presses.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -50,7 +50,7 @@ public class GameTests : IDisposable
     static int now => (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
     [Fact]
-    public void Job01_StartUpLoadsConfigAndSaveAndOpensLobby()
+    public void StartUpLoadsConfigAndSaveAndOpensLobby()
     {
         Assert.Equal("Lobby", EngineLoop.scene);
         Assert.Equal(7, Utils.jdConfig["game_config"]["game_total_character"].AsInt);
@@ -65,7 +65,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job02_TitleAnimationScrollsAndWraps()
+    public void TitleAnimationScrollsAndWraps()
     {
         Assert.Equal(1.1f, find("logo").transform.localScale.x, 3);
         Host.wait(11);
@@ -74,7 +74,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job03_OnlyTheSelectedCharacterShows()
+    public void OnlyTheSelectedCharacterShows()
     {
         Assert.Equal(new[] { true, false, false, false, false, false, false }, game.listCharactor.Select(c => c.activeSelf));
         press("UIManager.clickStart");
@@ -86,7 +86,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job04_SettingsToggleMuteFlipAndAreSaved()
+    public void SettingsToggleMuteFlipAndAreSaved()
     {
         press("UIManager.clickSetting");
         Assert.True(Advertisement.Banner.showing && shown("panelInterface"));
@@ -107,7 +107,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job05_DailyRewardOncePerDay()
+    public void DailyRewardOncePerDay()
     {
         press("UIManager.clickDailyLogin");
         Assert.True(shown("panelDaily") && shown("receive") && !shown("cantReceive"));
@@ -130,7 +130,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job06_NavigationOpensScenesAndSwitchesMusic()
+    public void NavigationOpensScenesAndSwitchesMusic()
     {
         press("UIManager.clickStart");
         Assert.Equal(("GamePlay", "loopGame"), (EngineLoop.scene, music.clip.name));
@@ -144,7 +144,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job07_TapsMoveTheLaneAndLand()
+    public void TapsMoveTheLaneAndLand()
     {
         press("UIManager.clickStart");
         Assert.Equal(new[] { "Fish", "Fish", "Dog", "Fish", "Hole", "Fish", "Double" }, play.listPool.Select(g => g.tag));
@@ -165,7 +165,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job08_LandingEffects()
+    public void LandingEffects()
     {
         press("UIManager.clickHowToPlay", "GamePlay.ClickX1", "GamePlay.ClickX1");
         Assert.Equal(2, game.currentScore);
@@ -188,7 +188,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job09_TimeBarDrainsPulsesAndIntroPauses()
+    public void TimeBarDrainsPulsesAndIntroPauses()
     {
         game.checkFirstLogIn = false;
         press("UIManager.clickStart");
@@ -212,7 +212,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job10_PauseStopsTheDrains()
+    public void PauseStopsTheDrains()
     {
         press("UIManager.clickStart", "UIManager.clickPause");
         Assert.True(shown("panelInterface"));
@@ -226,7 +226,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job11_ContinuePromptCostsDiamondsOrAnAd()
+    public void ContinuePromptCostsDiamondsOrAnAd()
     {
         game.diamond = 30;
         press("UIManager.clickStart", "GamePlay.ClickX1", "GamePlay.ClickX1", "GamePlay.ClickX1", "GamePlay.ClickX1", "GamePlay.ClickX1");
@@ -260,7 +260,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job12_ScoreDisplayStartsFromZero()
+    public void ScoreDisplayStartsFromZero()
     {
         press("UIManager.clickStart");
         Assert.Equal("0", text("CurrentScore"));
@@ -271,7 +271,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job13_ResultsAddMoneyAndKeepTheHighScore()
+    public void ResultsAddMoneyAndKeepTheHighScore()
     {
         game.money = 100;
         press("UIManager.clickStart", "GamePlay.ClickX1", "GamePlay.ClickX1", "TimeBar.clikNo");
@@ -284,7 +284,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job14_StoreBrowsingShowsPricesAndButtons()
+    public void StoreBrowsingShowsPricesAndButtons()
     {
         game.money = 600;
         press("UIManager.clickStore");
@@ -301,7 +301,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job15_BuyAndSelectACharacter()
+    public void BuyAndSelectACharacter()
     {
         game.money = 600;
         press("UIManager.clickStore");
@@ -329,7 +329,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job16_BuyDiamondsForCoins()
+    public void BuyDiamondsForCoins()
     {
         game.money = 3500;
         press("UIManager.clickStore", "Store.clickOpenDiamond");
@@ -351,7 +351,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job17_FreeDiamondsFromAnAd()
+    public void FreeDiamondsFromAnAd()
     {
         press("UIManager.clickStore");
         Assert.True(shown("btFreeDiamond"));
@@ -364,7 +364,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job18_HowToPlayLaysPowerUpsFirstThenAStarEvery13th()
+    public void HowToPlayLaysPowerUpsFirstThenAStarEvery13th()
     {
         game.checkFirstLogIn = false;
         press("UIManager.clickHowToPlay");
@@ -374,7 +374,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job19_MusicAndEffects()
+    public void MusicAndEffects()
     {
         press("UIManager.clickSetting");
         Assert.Equal("clickSound", effect);
@@ -390,7 +390,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Job20_SaveIsEncryptedAndReadBack()
+    public void SaveIsEncryptedAndReadBack()
     {
         game.money = 1234;
         game.diamond = 7;
