@@ -12,6 +12,6 @@ public class CurrentScore : MonoBehaviour {
 
 	void Update () 
 	{
-		currentScore.text = string.Empty + GameManager.instance.currentScore;
+		currentScore.text = GameManager.instance.currentScore.ToString();
 	}
 }

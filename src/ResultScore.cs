@@ -13,18 +13,18 @@ public class ResultScore : MonoBehaviour
 
     void Awake()
     {
-        currentScore.text = string.Empty + GameManager.instance.currentScore;
+        currentScore.text = GameManager.instance.currentScore.ToString();
 
         if (GameManager.instance.highScore < GameManager.instance.currentScore)
         {
             // High score only rises; a lower run leaves it unchanged.
             GameManager.instance.highScore = GameManager.instance.currentScore;
         }
-        highScore.text = string.Empty + GameManager.instance.highScore;
+        highScore.text = GameManager.instance.highScore.ToString();
 
         // Each point scored adds one coin.
         GameManager.instance.money += GameManager.instance.currentScore;
-        totalMoney.text = string.Empty + GameManager.instance.money;
+        totalMoney.text = GameManager.instance.money.ToString();
 
         DataManager.instance.saveData();
     }

@@ -260,7 +260,7 @@ public class Store : MonoBehaviour
         // The claim time is stored and written to disk before the ad is shown, so the 300 second
         // wait starts even if the ad fails.
         Utils.epochShop = getEpochTime();
-        System.IO.File.WriteAllText(Application.persistentDataPath + "/epochShop.dat", string.Empty + Utils.epochShop);
+        System.IO.File.WriteAllText(Application.persistentDataPath + "/epochShop.dat", Utils.epochShop.ToString());
         btFreeDiamond.SetActive(false);
         isAdsStart = true;
         Utils.ads.updateCallback(adsCallback);

@@ -430,7 +430,7 @@ public class TimeBar : MonoBehaviour
         countCon = 5;
         Utils.epoch = getEpochTime();
         // Saves the ad time so the 300 second wait holds across restarts.
-        System.IO.File.WriteAllText(Application.persistentDataPath + "/epoch.dat", string.Empty + Utils.epoch);
+        System.IO.File.WriteAllText(Application.persistentDataPath + "/epoch.dat", Utils.epoch.ToString());
         isAdsStart = true;
         Utils.ads.updateCallback(adsCallback);
         Utils.ads.onClickShowAds();
