@@ -29,7 +29,7 @@ public class GamePlay : MonoBehaviour {
 			{
 				_instance = GameObject.FindObjectOfType<GamePlay> ();
 			}
-			return GamePlay._instance;
+			return _instance;
 		}
 	}
 
@@ -361,11 +361,11 @@ public class GamePlay : MonoBehaviour {
 	public void getLevelState(int cnt)
 	{
 		if (cnt <= 50) {
-			levelStateNow = GamePlay.levelState.levelOne;
+			levelStateNow = levelState.levelOne;
 		} else if (cnt <= 100) {
-			levelStateNow = GamePlay.levelState.levelTwo;
+			levelStateNow = levelState.levelTwo;
 		} else if (cnt <= 150) {
-			levelStateNow = GamePlay.levelState.levelThree;
+			levelStateNow = levelState.levelThree;
 		}else if (cnt > 150) {
 			countLevel = 0;
 		}

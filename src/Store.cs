@@ -292,7 +292,6 @@ public class Store : MonoBehaviour
     {
         System.DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
         // Seconds since the Unix epoch in UTC, truncated to int.
-        int cur_time = (int)(System.DateTime.UtcNow - epochStart).TotalSeconds;
-        return cur_time;
+        return (int)(System.DateTime.UtcNow - epochStart).TotalSeconds;
     }
 }
