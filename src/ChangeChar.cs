@@ -11,7 +11,7 @@ public class ChangeChar : MonoBehaviour {
 		GameObject newChar;
 		for (int i = 0; i < GameManager.instance.amountChar; i++)
 		{
-			newChar = Instantiate(GameManager.instance.prefabObj[i]) as GameObject;
+			newChar = Instantiate(GameManager.instance.prefabObj[i]);
 			newChar.transform.SetParent(transform,false);
 			newChar.SetActive(false);
 			if(GameManager.instance.isGamePlay){

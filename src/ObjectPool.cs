@@ -29,7 +29,7 @@ public class ObjectPool : MonoBehaviour
             if (!g.activeSelf && g.tag == tag)
                 return g;
         }
-        GameObject obj = Instantiate(prefabs[index]) as GameObject;
+        GameObject obj = Instantiate(prefabs[index]);
         obj.SetActive(false);
         obj.transform.SetParent(transform, false);
         pooledObjects.Add(obj);
