@@ -42,8 +42,8 @@ public static class Host
 
         GameManager manager = new GameObject("GameManager").AddComponent<GameManager>();
         manager.amountChar = 7;
-        manager.prefabObj = new GameObject[7];
-        for (int i = 0; i < 7; i++)
+        manager.prefabObj = new GameObject[manager.amountChar];
+        for (int i = 0; i < manager.amountChar; i++)
         {
             GameObject cat = prefab("Character" + i, manager.gameObject);
             cat.AddComponent<Spine.Unity.SkeletonAnimation>();
